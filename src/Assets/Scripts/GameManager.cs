@@ -146,6 +146,7 @@ public class GameManager : MonoBehaviour
                 break;
 
             case 1:
+                Retry();
                 break;
 
             case 2:
@@ -271,6 +272,7 @@ public class GameManager : MonoBehaviour
     public void AddScore(Enemy e)
     {
         StartCoroutine(ExplosionAnimation(e.transform.position));
+        Instantiate(scoreUp, e.transform.position, Quaternion.identity).Init(e.value);
         score += e.value;
         enemy--;
         UpdateTexts();
