@@ -85,7 +85,7 @@ public class TurretTests
         Reach(5.3f, -2.5f);
         Tap("Action P1");
         Assert.True(Shown("Lazer(Clone)"));
-        Assert.Equal((3.5f - enemy.transform.position.x - 0.3f) / 8, GameObject.Find("Lazer(Clone)").transform.localScale.x, 2);
+        Assert.Equal((3.5f - enemy.transform.position.x - 0.3f) / 8, GameObject.Find("Lazer(Clone)").transform.localScale.x, 0.003);
         Frames(2);
         Assert.Equal(8, enemy.health);
         Assert.False(Shown("Lazer(Clone)"));
