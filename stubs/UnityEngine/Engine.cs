@@ -35,7 +35,7 @@ namespace UnityEngine
             time += Time.timeScale / 60.0;
             Input.NextFrame();
             List<MonoBehaviour> behaviours = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
+            foreach (MonoBehaviour b in behaviours.Where(behaviour => !behaviour.started))
             {
                 b.started = true;
                 b.Send("Start", null);

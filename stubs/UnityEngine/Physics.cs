@@ -83,8 +83,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (a.gameObject != b.gameObject && (a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null)
-                        && Touch(a, a.transform.position, b, b.transform.position, margin))
+                    if (a.gameObject != b.gameObject && Touch(a, a.transform.position, b, b.transform.position, margin))
                         touching.Add((a, b));
                 }
             foreach (var pair in touching.Where(p => !contacts.Contains(p)).ToList()) Send(pair, "Enter");
