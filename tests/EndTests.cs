@@ -93,8 +93,8 @@ public class EndTests
     {
         var panel = Win(5000);
         Assert.True(Until(() => Shown("New High Score Panel"), 300));
-        var moves = new[] { ("A", 12), ("D", 0), ("S", 13), ("A", 25), ("D", 13), ("S", 26), ("D", 27), ("W", 25),
-            ("S", 27), ("S", 12), ("W", 27), ("A", 26), ("W", 13), ("W", 0), ("W", 26), ("S", 0) };
+        var moves = new[] { ("A", 12), ("D", 0), ("S", 13), ("A", 25), ("D", 13), ("S", 26), ("D", 27), ("D", 26), ("D", 27),
+            ("W", 25), ("S", 27), ("S", 12), ("W", 27), ("A", 26), ("W", 13), ("W", 0), ("W", 26), ("S", 0) };
         foreach (var (key, index) in moves)
         {
             Tap(key);

@@ -68,6 +68,8 @@ public class NewHighScorePanel : MonoBehaviour
                 cursorIndex = 0;
             else if (cursorIndex == 26)
                 cursorIndex = 13;
+            else if (cursorIndex == 28)
+                cursorIndex = 26;
         }
 
         if ((Input.GetKeyDown(KeyCode.LeftArrow) || Input.GetKeyDown(KeyCode.A) || (Input.GetAxis("Horizontal P1") < 0) && !joyMoved || (Input.GetAxis("Horizontal P2") < 0) && !joyMoved))
