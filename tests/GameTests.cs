@@ -21,9 +21,6 @@ public class GameTests
         Assert.Equal(1, Time.timeScale);
     }
 
-    static Enemy Spawn(string prefab, float x, float y) =>
-        Object.Instantiate(Field<Enemy>(Find<WavesManager>("Waves Manager"), prefab), new Vector3(x, y, 0), Quaternion.identity);
-
     static Vector3 Pos(string name) => GameObject.Find(name).transform.position;
 
     static bool KillAll()

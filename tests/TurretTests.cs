@@ -7,10 +7,10 @@ public class TurretTests
 {
     static PlayerController P1 => Find<PlayerController>("Player 1");
 
-    static Enemy Spawn(string prefab, float x, float y) =>
-        Object.Instantiate(Field<Enemy>(Find<WavesManager>("Waves Manager"), prefab), new Vector3(x, y, 0), Quaternion.identity);
-
     static T Make<T>(T prefab, float x, float y) where T : Object => Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
+
+    // The bullet the Shooter fires, from the scene's prefab.
+    static Bullet EnemyBullet(float x, float y) => Make(Field<Bullet>(Field<Enemy>(Find<WavesManager>("Waves Manager"), "enemy03"), "bullet"), x, y);
 
     static Box[] Boxes => Field<Box[]>(Find<Factory>("Factory"), "boxes");
 
@@ -64,7 +64,7 @@ public class TurretTests
     {
         StartGame();
         Enemy near = Spawn("enemy01", 1.9f, 0), beside = Spawn("enemy01", 1.9f, 0.7f), far = Spawn("enemy01", 1.9f, -1.6f);
-        var shot = Make(Field<Bullet>(Field<Enemy>(Find<WavesManager>("Waves Manager"), "enemy03"), "bullet"), 1.9f, -0.5f);
+        var shot = EnemyBullet(1.9f, -0.5f);
         shot.speed = 0;
         shot.mode = 1;
         Reach(5.3f, 0);
@@ -174,7 +174,7 @@ public class TurretTests
         StartGame();
         Box first = Make(Boxes[0], 0, 3.5f), second = Make(Boxes[1], 0, -4);
         Spawn("enemy01", -1, 3.5f);
-        var shot = Make(Field<Bullet>(Field<Enemy>(Find<WavesManager>("Waves Manager"), "enemy03"), "bullet"), -1, -4);
+        var shot = EnemyBullet(-1, -4);
         shot.transform.rotation = Quaternion.Euler(0, 0, 180);
         shot.mode = 1;
         Assert.True(Until(() => first == null && second == null, 100));
