@@ -88,6 +88,15 @@ public class GameTests
     }
 
     [Fact]
+    public void ShooterFiresWhenNothingLiesAhead()
+    {
+        StartGame();
+        Object.Destroy(GameObject.Find("Wall Right"));
+        Spawn("enemy03", 0, 4.5f);
+        Assert.True(Until(() => Shown("Enemy Bullet(Clone)"), 60));
+    }
+
+    [Fact]
     public void KilledEnemyScoresExplodesAndShowsItsValue()
     {
         StartGame();
