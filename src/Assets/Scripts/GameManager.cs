@@ -41,7 +41,7 @@ public class GameManager : MonoBehaviour
     private int selectedMenu = 0;
     private bool gamePadUsed = false;
 
-    private bool temp = false;
+    private bool pointsChecked = false;
     private void Start()
     {
         GameManager.gamePaused = true;
@@ -205,15 +205,14 @@ public class GameManager : MonoBehaviour
 
     IEnumerator CheckForPoints()
     {
-        float temp;
-        if(this.temp == false)
+        if(pointsChecked == false)
         {
-            this.temp = true;
+            pointsChecked = true;
 
             hidePanel.gameObject.SetActive(true);
-            for(temp = 0; temp < 100; temp++)
+            for(float i = 0; i < 100; i++)
             {
-                hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, temp / (100));
+                hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, i / (100));
                 yield return new WaitForSeconds(0.002f);
             }
 
@@ -229,9 +228,9 @@ public class GameManager : MonoBehaviour
             {
                 SceneManager.LoadScene("Menu");
             }
-            for (temp = 0; temp < 100; temp++)
+            for (float i = 0; i < 100; i++)
             {
-                hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, 1-(temp / (100)));
+                hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, 1-(i / (100)));
                 yield return new WaitForSeconds(0.002f);
             }
         }
