@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour
         hidePanel.gameObject.SetActive(true);
         for (float i = 0; i < 30; i++)
         {
-            hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, 1 - (i / (30)));
+            hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, 1 - (i / 30));
             yield return new WaitForSeconds(0.002f);
         }
 
@@ -84,9 +84,9 @@ public class GameManager : MonoBehaviour
         if (idx >= menuButtons.Length)
             idx = menuButtons.Length - 1;
 
-        menuButtons[selectedMenu].GetComponentInChildren<Text>().color = new Color(0.78039217f, 0.76862746f, 0.7137255f);
+        menuButtons[selectedMenu].GetComponentInChildren<Text>().color = new Color(199f / 255, 196f / 255, 182f / 255);
         selectedMenu = idx;
-        menuButtons[selectedMenu].GetComponentInChildren<Text>().color = new Color(0.5137255f, 1, 0.9019608f);
+        menuButtons[selectedMenu].GetComponentInChildren<Text>().color = new Color(131f / 255, 1, 230f / 255);
         cursor.transform.position = new Vector3(cursor.transform.position.x, menuButtons[selectedMenu].transform.position.y, 0);
         
     }
@@ -169,7 +169,7 @@ public class GameManager : MonoBehaviour
         hidePanel.gameObject.SetActive(true);
         for (float i = 0; i < 30; i++)
         {
-            hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, i / (30));
+            hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, i / 30);
             yield return new WaitForSeconds(0.002f);
         }
         SceneManager.LoadScene("Menu");
@@ -190,14 +190,14 @@ public class GameManager : MonoBehaviour
         hidePanel.gameObject.SetActive(true);
         for (float i = 0; i < 100; i++)
         {
-            hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, i / (100));
+            hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, i / 100);
             yield return new WaitForSeconds(0.002f);
         }
 
         credits.gameObject.SetActive(true);
         for (float i = 0; i < 100; i++)
         {
-            hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, 1-(i / (100)));
+            hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, 1-(i / 100));
             yield return new WaitForSeconds(0.002f);
         }
         hidePanel.gameObject.SetActive(false);
@@ -212,7 +212,7 @@ public class GameManager : MonoBehaviour
             hidePanel.gameObject.SetActive(true);
             for(float i = 0; i < 100; i++)
             {
-                hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, i / (100));
+                hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, i / 100);
                 yield return new WaitForSeconds(0.002f);
             }
 
@@ -230,7 +230,7 @@ public class GameManager : MonoBehaviour
             }
             for (float i = 0; i < 100; i++)
             {
-                hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, 1-(i / (100)));
+                hidePanel.GetComponent<Image>().color = new Color(0, 0, 0, 1-(i / 100));
                 yield return new WaitForSeconds(0.002f);
             }
         }
