@@ -10,7 +10,7 @@ public class Heart : Structure
 
     private void Update()
     {
-        if ((float)health / (float)maxHealth <= 0.25f)
+        if ((float)health / maxHealth <= 0.25f)
         {
             counter++;
             red.color = new Color(1, 1, 1, (Mathf.Cos(counter / 10) + 1) / 2);

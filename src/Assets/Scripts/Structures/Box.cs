@@ -64,7 +64,7 @@ public class Box : MonoBehaviour
                 t.Reload(quantity);
                 Destroy(gameObject);
             }
-            else if (resourceType == 3 && (float) t.health/(float) t.maxHealth < .75f) {
+            else if (resourceType == 3 && (float) t.health/t.maxHealth < .75f) {
                 t.Repair();
                 Destroy(gameObject);
             }
@@ -74,20 +74,20 @@ public class Box : MonoBehaviour
                 t.Reload(quantity);
                 Destroy(gameObject);
             }
-            else if (resourceType == 3 && (float) t.health/(float) t.maxHealth < .75f) {
+            else if (resourceType == 3 && (float) t.health/t.maxHealth < .75f) {
                 t.Repair();
                 Destroy(gameObject);
             }
         }
 
         if (carried && b != null && Input.GetButtonDown("Action P1") && this == player1.box) {
-            if (resourceType == 3 && (float) b.health/(float) b.maxHealth < .75f) {
+            if (resourceType == 3 && (float) b.health/b.maxHealth < .75f) {
                 b.Repair();
                 Destroy(gameObject);
             }
         }
         if (carried && b != null && Input.GetButtonDown("Action P2") && this == player2.box) {
-            if (resourceType == 3 && (float) b.health/(float) b.maxHealth < .75f) {
+            if (resourceType == 3 && (float) b.health/b.maxHealth < .75f) {
                 b.Repair();
                 Destroy(gameObject);
             }

@@ -11,7 +11,7 @@ public class Structure : MonoBehaviour
         health -= damage;
         if (health <= 0) Destroy();
         else {
-            float hp = (float) health/ (float) maxHealth;
+            float hp = (float) health/ maxHealth;
             if (hp <= .25f) GetComponent<SpriteRenderer>().sprite = destructionStates[3];
             else if (hp <= .5f) GetComponent<SpriteRenderer>().sprite = destructionStates[2];
             else if (hp <= .75f) GetComponent<SpriteRenderer>().sprite = destructionStates[1];

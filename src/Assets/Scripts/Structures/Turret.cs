@@ -23,7 +23,7 @@ public class Turret : Structure
 
     void Update()
     {
-        showAmmo.transform.localScale = new Vector3((float) munitionCount/ (float) maxMunitionCount, 1, 1);
+        showAmmo.transform.localScale = new Vector3((float) munitionCount/ maxMunitionCount, 1, 1);
 
         if (intervalCounter > 0) {
             intervalCounter --;
