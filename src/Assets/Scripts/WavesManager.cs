@@ -260,7 +260,7 @@ public class WavesManager : MonoBehaviour
 
         yield return WaveStart(1);
         
-        Enemy boss = Instantiate(enemy05, new Vector2(startX, 0));
+        Instantiate(enemy05, new Vector2(startX, 0));
 
         // Wait until boss has been defeated
         yield return new WaitUntil(() => gameManager.enemy == 0);

@@ -54,7 +54,7 @@ public class Factory : Structure
 
     void CreateBox () {
         readySound.Play();
-        Box instance = Instantiate(boxes[currentMode], transform.position + instancePos, Quaternion.identity);
+        Instantiate(boxes[currentMode], transform.position + instancePos, Quaternion.identity);
         reload[currentMode] = 0;
     }
 
