@@ -13,10 +13,10 @@ public class GameOverPanel : MonoBehaviour
         text.color = new Color(1,1,1,0);
         gameObject.SetActive(true);
 
-        StartCoroutine(Activtion());
+        StartCoroutine(Activation());
     }
 
-    IEnumerator Activtion()
+    IEnumerator Activation()
     {
         yield return new WaitForSeconds(0.2f);
 
