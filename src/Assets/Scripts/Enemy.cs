@@ -12,14 +12,14 @@ public class Enemy : MonoBehaviour {
 	public float speed = 1.0f;
 
 	protected Rigidbody2D rb;
-	protected float random;
+	protected float turnX;
 
 	protected List<Structure> structColide = new List<Structure> ();
 
 	private void Start()
 	{
 		rb = GetComponent<Rigidbody2D>();
-		random = Random.Range(2.0f, 7.0f);
+		turnX = Random.Range(2.0f, 7.0f);
 	}
 
 	private void Update() {
@@ -47,7 +47,7 @@ public class Enemy : MonoBehaviour {
 
 	protected virtual void Move(){
 		if((transform.position.x > 2.0f && transform.position.y > 0.0f) 
-		|| transform.position.x > random)
+		|| transform.position.x > turnX)
 			rb.velocity = ((new Vector3(7.67f,0.36f,0) - transform.position).normalized) * speed;
 		else
 			rb.velocity = Vector2.right * speed;

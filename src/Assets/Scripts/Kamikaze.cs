@@ -9,7 +9,7 @@ public class Kamikaze : Enemy {
 	{
 		rb = GetComponent<Rigidbody2D>();
 		axe = transform.position.y;
-		random = Random.Range(2.0f, 9.0f);
+		turnX = Random.Range(2.0f, 9.0f);
 	}
 
 	protected override void Attack(){
