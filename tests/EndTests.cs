@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Jobs 14 to 16: game over, the pause menu, victory and the new high score.
+// Game over, the pause menu, victory and the new high score.
 public class EndTests
 {
     static float CursorY => GameObject.Find("Pause Cursor").transform.position.y;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// Jobs 6 to 9 and 13: the game's start, its waves, enemies, players and structures.
+// The game's start, its waves, enemies, players and structures.
 public class GameTests
 {
     [Fact]

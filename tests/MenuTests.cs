@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// Jobs 1 to 5: the title, the main menu and its three items.
+// The title, the main menu and its three items.
 public class MenuTests
 {
     static readonly Color active = new Color(131f / 255, 1, 230f / 255);

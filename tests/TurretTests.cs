@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Jobs 10 to 12: turrets, the factory and its boxes.
+// Turrets, the factory and its boxes.
 public class TurretTests
 {
     static PlayerController P1 => Find<PlayerController>("Player 1");
